@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class miniCamera : MonoBehaviour {
+
+	public Transform target;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Copies the target position exactly each frame; rotation is left unchanged.
+		transform.position = new Vector3(target.position.x ,target.position.y,target.position.z);
+	}
+}
