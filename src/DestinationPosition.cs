@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a destination point of a level by its transform.
+/// </summary>
+public class DestinationPosition : MonoBehaviour {
+}
