@@ -31,7 +31,7 @@ namespace UnityEngine {
 		/// <summary>A RectTransform among the components takes the Transform's place.</summary>
 		public GameObject(string name, params Type[] components) {
 			this.name = name;
-			if (!components.Contains(typeof(RectTransform))) AddComponent(typeof(Transform));
+			if (!components.Any(typeof(Transform).IsAssignableFrom)) AddComponent(typeof(Transform));
 			foreach (Type type in components) AddComponent(type);
 			Engine.Objects.Add(this);
 		}
