@@ -41,5 +41,10 @@ public class CollisionController : MonoBehaviour {
 		} else if (other.GetComponent<Collider> ().name == "SkyBoxTrigger2") {
 			RenderSettings.skybox = SkyBoxes[2];
 		}
+		else if(other.GetComponent<Collider>().tag=="Passengers"){
+			// A passenger boards: Update unlocks the throttle once none is left.
+			CustomController.PickPassengers++;
+			Destroy (other.gameObject);
+		}
 	}
 }

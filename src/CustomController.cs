@@ -265,6 +265,7 @@ public class CustomController : MonoBehaviour {
 		// stop.
 		if (CurrentFailCollider > route) {
 			winDialog.SetActive (true);
+			isComplete = true;
 		}
 	}
 	public void UpGradeEngine(){
@@ -284,6 +285,9 @@ public class CustomController : MonoBehaviour {
 		}
 	}
 	public void CrossStoreDialogs(){
+		EngineUpgraded.SetActive (false);
+		CoachUpgraded.SetActive (false);
+		RouteUpgraded.SetActive (false);
 	}
 	public void UpGradeCoach(){
 		if (PlayerPrefs.GetInt ("YourTotalScore") >= 1000) {
@@ -528,10 +532,12 @@ public class CustomController : MonoBehaviour {
 			minsString = string.Empty+min;
 			secString = string.Empty+sec;
 
-			// Red and zero-padded only within the last minute. For example, 7.4 s left shows "00 :
-			// 07".
-			if(sec<10 && min ==0){
+			// Seconds below 10 are zero-padded, and red only within the last minute. For example,
+			// 7.4 s left shows "00 : 07".
+			if(sec<10){
 				secString = "0"+secString;
+			}
+			if(sec<10 && min ==0){
 				timeText.color = Color.red;
 				int time = int.Parse(secString);
             }

@@ -64,7 +64,7 @@ public class LevelController : MonoBehaviour
         LevelManager.Instance.currentLevel = levels[PlayerPrefs.GetInt("OpenLevels")];
         LevelManager.Instance.LevelNumber = PlayerPrefs.GetInt("OpenLevels");
         Loading.SetActive(true);
-        Application.LoadLevel(1);
+        Application.LoadLevel(3);
 
         Loading.SetActive(true);
 
