@@ -305,10 +305,9 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Calls a method of the script by name, private ones too.</summary>
-		public static bool Call(MonoBehaviour script, string method, params object[] args) {
+		public static void Call(MonoBehaviour script, string method, params object[] args) {
 			MethodInfo info = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
 			info?.Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null);
-			return info != null;
 		}
 	}
 }
