@@ -251,6 +251,9 @@ public class CustomController : MonoBehaviour {
 	}
 	public void Exit(){
 		Time.timeScale = 1;
+		PickPassengers = 0;
+		isDestination = false;
+		isFail = false;
 		Application.LoadLevel (0);
 	}
 	public void Next(){

@@ -203,17 +203,19 @@ public class GameplayTests : GameTest {
 		Assert.False(game.HeadLights.activeSelf);
 	}
 
-	[Fact]
-	public void Restart_clears_the_flags_and_reloads_the_level () {
+	[Theory]
+	[InlineData("Restart", 3)]
+	[InlineData("Exit", 0)]
+	public void Restart_and_Exit_clear_the_flags_and_load_their_scene (string button, int level) {
 		CustomController game = Open<CustomController>(3);
 		Board();
 		CustomController.isDestination = CustomController.isFail = true;
 		Time.timeScale = 0;
-		game.Restart();
-		Assert.True(game.loading.activeSelf);
+		Engine.Call(game, button);
+		Assert.Equal(button == "Restart", game.loading.activeSelf);
 		Frames(1);
 		Assert.NotSame(game, Scenes.Main);
-		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(level, Application.loadedLevel);
 		Assert.Equal(0, CustomController.PickPassengers);
 		Assert.False(CustomController.isDestination || CustomController.isFail);
 		Assert.Equal(1, Time.timeScale);
