@@ -542,7 +542,6 @@ public class CustomController : MonoBehaviour {
 			}
 			if(sec<10 && min ==0){
 				timeText.color = Color.red;
-				int time = int.Parse(secString);
             }
 			if(min<10){
 				minsString = "0"+minsString;

@@ -35,8 +35,7 @@ public class LevelController : MonoBehaviour
         // the int Random.Range excludes its upper bound.
         if (PlayerPrefs.GetInt("OpenLevels") == 20)
         {
-            int a = Random.Range(9, 19);
-            PlayerPrefs.SetInt("OpenLevels", a);
+            PlayerPrefs.SetInt("OpenLevels", Random.Range(9, 19));
         }
         levelsLenght = levels.Length;
     }
@@ -48,7 +47,6 @@ public class LevelController : MonoBehaviour
         {
             Application.LoadLevel(Application.loadedLevel - 1);
         }
-        int a = PlayerPrefs.GetInt("OpenLevels") + 1;
 
 
         for (int levelNum = 0; levelNum < PlayerPrefs.GetInt("OpenLevels"); levelNum++)

@@ -12,6 +12,6 @@ public class miniCamera : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Copies the target position exactly each frame; rotation is left unchanged.
-		transform.position = new Vector3(target.position.x ,target.position.y,target.position.z);
+		transform.position = target.position;
 	}
 }
